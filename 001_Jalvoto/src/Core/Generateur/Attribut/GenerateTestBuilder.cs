@@ -1,0 +1,13 @@
+using System;
+
+namespace Jalvoto.Core.Generateur.Attribut
+{
+    /// <summary>
+    /// Marks a class for test builder generation; one tag per class, not inherited.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class,
+                 Inherited = false, AllowMultiple = false)]
+    public class GenerateTestBuilder : Attribute
+    {
+    }
+}
