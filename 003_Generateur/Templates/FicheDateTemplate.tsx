@@ -1,0 +1,1 @@
+      <DateField name="{{PropertyName}}" label="{{DisplayName}}" />

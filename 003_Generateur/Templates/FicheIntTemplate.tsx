@@ -1,0 +1,1 @@
+      <NumberField name="{{PropertyName}}" label="{{DisplayName}}" />

@@ -1,0 +1,1 @@
+      <TextField name="{{PropertyName}}" label="{{DisplayName}}" />

@@ -1,0 +1,1 @@
+    { field: '{{PropertyName}}', header: '{{DisplayName}}', type: 'date' },
