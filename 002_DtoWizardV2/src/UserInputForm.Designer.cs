@@ -11,6 +11,8 @@ partial class UserInputForm
     private System.Windows.Forms.Label label9;
     private System.Windows.Forms.Label label10;
     private System.Windows.Forms.Label label6;
+    private System.Windows.Forms.CheckBox checkBox1;
+    private System.Windows.Forms.CheckBox checkBox3;
 
 
     
@@ -28,6 +30,8 @@ partial class UserInputForm
         this.clChampSelectList = new System.Windows.Forms.CheckedListBox();
         this.label9 = new System.Windows.Forms.Label();
         this.label10 = new System.Windows.Forms.Label();
+        this.checkBox1 = new System.Windows.Forms.CheckBox();
+        this.checkBox3 = new System.Windows.Forms.CheckBox();
         this.SuspendLayout();
         // 
         // button1
@@ -136,11 +140,39 @@ partial class UserInputForm
         this.label10.Text = "BaseDto";
         this.label10.Click += new System.EventHandler(this.label10_Click);
         // 
+        // checkBox1
+        // 
+        this.checkBox1.AutoSize = true;
+        this.checkBox1.Checked = true;
+        this.checkBox1.CheckState = System.Windows.Forms.CheckState.Checked;
+        this.checkBox1.Location = new System.Drawing.Point(19, 352);
+        this.checkBox1.Name = "checkBox1";
+        this.checkBox1.Size = new System.Drawing.Size(135, 17);
+        this.checkBox1.TabIndex = 26;
+        this.checkBox1.Text = "Ajouter Dto et ListDto";
+        this.checkBox1.UseVisualStyleBackColor = true;
+        this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+        // 
+        // checkBox3
+        // 
+        this.checkBox3.AutoSize = true;
+        this.checkBox3.Checked = true;
+        this.checkBox3.CheckState = System.Windows.Forms.CheckState.Checked;
+        this.checkBox3.Location = new System.Drawing.Point(179, 352);
+        this.checkBox3.Name = "checkBox3";
+        this.checkBox3.Size = new System.Drawing.Size(105, 17);
+        this.checkBox3.TabIndex = 27;
+        this.checkBox3.Text = "Ajouter BaseDto";
+        this.checkBox3.UseVisualStyleBackColor = true;
+        this.checkBox3.CheckedChanged += new System.EventHandler(this.checkBox3_CheckedChanged);
+        // 
         // UserInputForm
         // 
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(516, 417);
+        this.Controls.Add(this.checkBox3);
+        this.Controls.Add(this.checkBox1);
         this.Controls.Add(this.label10);
         this.Controls.Add(this.label9);
         this.Controls.Add(this.clChampSelectList);
