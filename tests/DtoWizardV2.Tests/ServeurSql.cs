@@ -42,7 +42,10 @@ namespace DtoWizardV2.Tests
 
         public void Dispose()
         {
-            serveur.Kill();
+            if (!serveur.HasExited)
+            {
+                serveur.Kill();
+            }
         }
     }
 }
