@@ -200,12 +200,11 @@ public class TdsServeur
         }
         else
         {
-            // A column whose values are all integers goes out as INTN, any other as NVARCHAR.
+            // A column whose values are all integers goes out as INTN of 4 (or 8) bytes, any other as
+            // NVARCHAR (0).
             var entiers = Enumerable.Range(0, resultat.Colonnes.Length)
-                .Select(i => resultat.Lignes.Any(l => l[i] is long) && resultat.Lignes.All(l => l[i] is long || l[i] is DBNull))
-                .ToArray();
-            var longs = Enumerable.Range(0, resultat.Colonnes.Length)
-                .Select(i => resultat.Lignes.Any(l => l[i] is long v && (v > int.MaxValue || v < int.MinValue)))
+                .Select(i => resultat.Lignes.Any(l => l[i] is long) && resultat.Lignes.All(l => l[i] is long || l[i] is DBNull)
+                    ? (resultat.Lignes.Any(l => l[i] is long v && (v > int.MaxValue || v < int.MinValue)) ? 8 : 4) : 0)
                 .ToArray();
             r.Jeton(0x81, w =>
             {
@@ -214,10 +213,10 @@ public class TdsServeur
                 {
                     w.Write(0);
                     w.Write((ushort)0x0001);
-                    if (entiers[i])
+                    if (entiers[i] > 0)
                     {
                         w.Write((byte)0x26);
-                        w.Write((byte)(longs[i] ? 8 : 4));
+                        w.Write((byte)entiers[i]);
                     }
                     else
                     {
@@ -236,12 +235,12 @@ public class TdsServeur
                     {
                         if (ligne[i] is DBNull)
                         {
-                            w.Write(entiers[i] ? new byte[] { 0 } : new byte[] { 0xFF, 0xFF });
+                            w.Write(entiers[i] > 0 ? new byte[] { 0 } : new byte[] { 0xFF, 0xFF });
                         }
-                        else if (entiers[i])
+                        else if (entiers[i] > 0)
                         {
-                            w.Write((byte)(longs[i] ? 8 : 4));
-                            w.Write(longs[i] ? BitConverter.GetBytes((long)ligne[i]) : BitConverter.GetBytes((int)(long)ligne[i]));
+                            w.Write((byte)entiers[i]);
+                            w.Write(BitConverter.GetBytes((long)ligne[i]), 0, entiers[i]);
                         }
                         else
                         {

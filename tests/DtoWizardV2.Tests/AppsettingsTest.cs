@@ -11,7 +11,11 @@ namespace DtoWizardV2.Tests
     {
         private readonly string solution = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
-        private void EcrireSolution(string projet, string connexion, string contextKey = null)
+        private void EcrireSolution(string projet, string connexion, string contextKey = null) =>
+            EcrireSolution(solution, projet, connexion, contextKey);
+
+        /// <summary>Writes a solution folder whose api project has the given connection string beside it.</summary>
+        internal static void EcrireSolution(string solution, string projet, string connexion, string contextKey = null)
         {
             Directory.CreateDirectory(Path.Combine(solution, "src", "Demo.Api"));
             File.WriteAllText(Path.Combine(solution, "Demo.sln"),

@@ -34,10 +34,7 @@ namespace DtoWizardV2.Tests
             serveur.StandardOutput.ReadLine();
 
             ConnexionString = $"Data Source=127.0.0.1,{port};Initial Catalog=Demo;User ID=sa;Password=demo;";
-            Directory.CreateDirectory(Path.Combine(Solution, "src", "Demo.Api"));
-            File.WriteAllText(Path.Combine(Solution, "Demo.sln"), "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Demo.Api\", \"src\\Demo.Api\\Demo.Api.csproj\", \"{5B1F2E0A-1C1D-4E4B-9E63-0C1F7E6A1A10}\"\n");
-            File.WriteAllText(Path.Combine(Solution, "src", "Demo.Api", "appsettings.Development.local.json"),
-                "{ \"ConnectionStrings\": { \"DefaultConnectionString\": \"" + ConnexionString + "\" } }");
+            AppsettingsTest.EcrireSolution(Solution, "Demo.Api.csproj", ConnexionString);
         }
 
         public void Dispose()
