@@ -29,7 +29,7 @@ public class ControllerTemplateProcessor : ITemplateProcessor
         OutputPath = outputPath;
         this.route = route;
         // Null when the type has no "Id" property, and then the "{{TKey}}" replacement throws.
-        TKey = type.GetProperties().FirstOrDefault(p => p.Name == "Id")?.PropertyType.Name;
+        TKey = type.GetProperties().Where(p => p.Name == "Id").Select(p => Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).FirstOrDefault()?.Name;
     }
 
     public string ProcessTemplate()

@@ -8,7 +8,7 @@ namespace Essai.Boutique.Dto.Vente
     [GenerateRouteEnum, GenerateRouteConfig]
     public class CommandeDto
     {
-        public int Id { get; set; }
+        public int? Id { get; set; }
         [Display(Name = "Référence")]
         public string Reference { get; set; }
         public DateTime DateCommande { get; set; }

@@ -11,7 +11,7 @@ namespace Generateur.Class
             OutputPath = outputPath;
             this.route = route;
             // Null when there is no "Id" property, and then ProcessTemplate throws.
-            TKey = type.GetProperties().FirstOrDefault(p => p.Name == "Id")?.PropertyType.Name;
+            TKey = type.GetProperties().Where(p => p.Name == "Id").Select(p => Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).FirstOrDefault()?.Name;
         }
 
         public string TKey { get; set; }
