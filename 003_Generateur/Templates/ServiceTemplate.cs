@@ -14,8 +14,8 @@ namespace {{projectName}}.Service.{{routeName}}
 
         public {{TKey}} Save({{ClassName}}Dto dto)
         {
-            _items[dto.Id] = dto;
-            return dto.Id;
+            _items[({{TKey}})dto.Id] = dto;
+            return ({{TKey}})dto.Id;
         }
 
         public void Delete({{TKey}} id) => _items.Remove(id);

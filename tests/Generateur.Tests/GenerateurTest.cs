@@ -63,6 +63,8 @@ public class GenerateurTest
 
         Assert.Contains("public class CommandeService", service);
         Assert.Contains("Dictionary<Int32, CommandeDto>", service);
+        Assert.Contains("_items[(Int32)dto.Id] = dto;", service);
+        Assert.Contains("return (Int32)dto.Id;", service);
     }
 
     [Fact]
