@@ -64,30 +64,41 @@ public partial class UserInputForm : BaseForm
 
         string offset = isOffset ? "Offset" : "";
         // Any datetime-family type (datetime, datetime2, smalldatetime) becomes DateTime; a type
-        // containing "offset" becomes DateTimeOffset.
-        string typage = isdDatetime ? "DateTime"+offset : drv["DATA_TYPE"].ToString();
-        string nul = isNullable ? "?" : "" ;
-        lineResult +=  "public " + typage + nul+ " " + drv["COLUMN_NAME"].ToString() + "{ get; set; }"
-            + Environment.NewLine;
-        // These replacements run on the whole generated text, attributes and column names
-        // included, and in this order; a column called "bitrate" would come out as "boolrate", and
-        // "text" also matches inside other words.
-        return  lineResult
+        // containing "offset" becomes DateTimeOffset. The other SQL types are replaced on the type
+        // name alone, in this order, so attributes and column names keep their text.
+        string typage = isdDatetime ? "DateTime"+offset : drv["DATA_TYPE"].ToString()
             .Replace("datetimeoffset", "DateTimeOffset")
             .Replace("real", "float")
             .Replace("varbinary", "string")
             .Replace("varbinary", "string")
             .Replace("nvarchar", "string")
+            .Replace("varchar", "string")
             .Replace("datetime", "DateTime")
             .Replace("ntext", "string")
             .Replace("text", "string")
+            .Replace("nchar", "string")
+            .Replace("char", "string")
             .Replace("bit", "bool")
             .Replace("uniqueidentifier", "Guid")
+            .Replace("bigint", "long")
+            .Replace("smallint", "short")
+            .Replace("tinyint", "byte")
+            .Replace("smallmoney", "decimal")
+            .Replace("money", "decimal")
+            .Replace("numeric", "decimal")
+            .Replace("date", "DateTime")
+            .Replace("timestamp", "byte[]")
+            .Replace("time", "TimeSpan")
            ;
+        string nul = isNullable ? "?" : "" ;
+        lineResult +=  "public " + typage + nul+ " " + drv["COLUMN_NAME"].ToString() + "{ get; set; }"
+            + Environment.NewLine;
+        return  lineResult;
     }
     /// <summary>
     /// FileName and AddItem are set only when all three generators succeed; on an exception the
-    /// form stays open and AddItem keeps its previous value.
+    /// error is shown, the partial text is dropped, the form stays open and AddItem keeps its
+    /// previous value.
     /// </summary>
     private void button1_Click(object sender, EventArgs e)
     {
@@ -103,6 +114,8 @@ public partial class UserInputForm : BaseForm
         catch (Exception ex)
         {
             var monerreur = ex.Message;
+            GetSet = GetSetList = GetSetSelectList = "";
+            MessageBox.Show(monerreur);
         }
     }
 

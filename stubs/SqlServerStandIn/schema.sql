@@ -13,7 +13,12 @@ CREATE TABLE Produits (
 CREATE TABLE Categories (
     Id int NOT NULL PRIMARY KEY,
     Nom nvarchar(100) NOT NULL,
-    Ordre int NULL
+    Ordre int NULL,
+    Code char(3) NOT NULL,
+    Contexte varchar(200) NOT NULL,
+    Niveau smallint NOT NULL,
+    NombreProduits bigint NOT NULL,
+    DateDebut date NOT NULL
 );
 
 CREATE TABLE Avis (

@@ -31,6 +31,7 @@ namespace DtoWizardV2.Tests
             EcrireSolution("Demo.Api.csproj", "Server=127.0.0.1,14330;Database=Demo;");
 
             Assert.Equal("Server=127.0.0.1,14330;Database=Demo;", Appsettings.GetConnextionString(solution));
+            Assert.Equal("Server=127.0.0.1,14330;Database=Demo;", Appsettings.GetConnextionString(solution.TrimEnd(Path.DirectorySeparatorChar)));
         }
 
         [Fact]

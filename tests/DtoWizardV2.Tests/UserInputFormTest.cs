@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -27,11 +28,11 @@ namespace DtoWizardV2.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(controle, new object[] { EventArgs.Empty });
 
         /// <summary>Runs the wizard as Visual Studio does; the action plays the user in the open dialog.</summary>
-        private (WizardImplementation, Dictionary<string, string>) Lancer(Action<UserInputForm> utilisateur)
+        private (WizardImplementation, Dictionary<string, string>) Lancer(Action<UserInputForm> utilisateur, string espaceDeNoms = "Demo.Shop.Dto.Catalogue")
         {
             var remplacements = new Dictionary<string, string>
             {
-                ["$rootnamespace$"] = "Demo.Shop.Dto.Catalogue",
+                ["$rootnamespace$"] = espaceDeNoms,
                 ["$solutiondirectory$"] = serveur.Solution,
                 ["$rootname$"] = "Class.cs",
             };
@@ -46,8 +47,8 @@ namespace DtoWizardV2.Tests
             };
             timer.Start();
             var wizard = new WizardImplementation();
-            wizard.RunStarted(null, remplacements, WizardRunKind.AsNewItem, null);
-            timer.Dispose();
+            try { wizard.RunStarted(null, remplacements, WizardRunKind.AsNewItem, null); }
+            finally { timer.Dispose(); }
             return (wizard, remplacements);
         }
 
@@ -90,6 +91,24 @@ namespace DtoWizardV2.Tests
             Assert.Equal("Demo.Shop.Dal.Models.Catalogue", r["$DalNameSpace$"]);
             Assert.Equal("Demo.Shop.Dto", r["$parentnamespace$"]);
             Assert.True(wizard.ShouldAddProjectItem("Class.cs") && wizard.ShouldAddProjectItem("ClassList.cs") && wizard.ShouldAddProjectItem("ClassBase.cs"));
+        }
+
+        [Fact]
+        public void Chaque_type_SQL_courant_donne_son_type_CSharp_sans_toucher_aux_noms()
+        {
+            var (_, r) = Lancer(form =>
+            {
+                Controle<ComboBox>(form, "cbTables").SelectedIndex = 1;
+                Controle<Button>(form, "button1").PerformClick();
+            }, "Demo.Dto");
+            var nl = Environment.NewLine;
+
+            Assert.Contains("[Display(Name=\"CategorieDto__Contexte\", ResourceType = typeof(Resources.Resources.Dto))]" + nl + "public string Contexte{ get; set; }", r["$GetSet$"]);
+            foreach (var propriete in new[] { "string Code", "short Niveau", "long NombreProduits", "DateTime DateDebut" })
+            {
+                Assert.Contains("public " + propriete + "{ get; set; }", r["$GetSet$"]);
+            }
+            Assert.Equal(new[] { "Demo.Dal.Models", "Demo.Dto" }, new[] { r["$DalNameSpace$"], r["$parentnamespace$"] });
         }
 
         [Fact]
@@ -138,9 +157,11 @@ namespace DtoWizardV2.Tests
         }
 
         [Fact]
-        public void Une_requete_qui_echoue_donne_null()
+        public void Une_requete_qui_echoue_remonte_son_erreur()
         {
-            Assert.Null(new Connexion(serveur.ConnexionString).getDataSet("select * from TableAbsente"));
+            var db = new Connexion(serveur.ConnexionString);
+            Assert.Throws<SqlException>(() => db.loadAll("select * from TableAbsente", ""));
+            Assert.Throws<SqlException>(() => db.getDataSet("select * from TableAbsente where name = @n", new SqlParameter("@n", "x")));
         }
     }
 }

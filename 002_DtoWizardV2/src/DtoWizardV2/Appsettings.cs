@@ -32,7 +32,7 @@ namespace DtoWizardV2
                     var pathEndIndex = projectLine.LastIndexOf("csproj");
                     var projectPath = projectLine.Substring(pathStartIndex, pathEndIndex - pathStartIndex);
 
-                    var jsonFilePath = Path.Combine(Path.GetDirectoryName(Path.Combine(Path.GetDirectoryName(solutionFilePath), projectPath + "csproj")), configName);
+                    var jsonFilePath = Path.Combine(Path.GetDirectoryName(Path.Combine(Path.GetDirectoryName(solutionFile), projectPath + "csproj")), configName);
 
                     // Vérifier si le fichier de configuration existe
                     if (File.Exists(jsonFilePath))

@@ -64,9 +64,8 @@ namespace DtoWizardV2
                 catch (Exception ex)
                 {
                 CloseConnection();
-                // Any query failure returns null, so callers that read Tables[0] throw a
-                // NullReferenceException instead.
-                return null;
+                // The query's error goes on to the caller.
+                throw;
                 }
 
             
@@ -93,7 +92,7 @@ namespace DtoWizardV2
             catch (Exception)
             {
                 CloseConnection();
-                return null;
+                throw;
             }
         }
 

@@ -51,8 +51,8 @@ namespace DtoWizardV2
                 // here, outside the try below.
                 inputForm = new UserInputForm(monDossierSolution, FileName);
                 var partsOfNameSpace = replacementsDictionary["$rootnamespace$"].Split('.');
-                // Join with count 3 throws when the root namespace has fewer than three segments.
-                var parentNameSpace = string.Join(".", partsOfNameSpace, 0, 3);
+                // The first three segments, or all of them when the root namespace has fewer.
+                var parentNameSpace = string.Join(".", partsOfNameSpace, 0, Math.Min(3, partsOfNameSpace.Length));
                 try
                 {
                     inputForm.ShowDialog();

@@ -71,21 +71,25 @@ namespace DtoWizardV2.App_Code
                     errorDetails += "Erreur de chargement : " + exSub.Message;
                 }
             }
+            catch (Exception ex) when (ex is System.IO.IOException || ex is BadImageFormatException)
+            {
+                // A missing or unreadable file keeps the executing assembly.
+                errorDetails += "Erreur de chargement : " + ex.Message;
+            }
 
             string typeName = "Jalvoto.Core6.Reac.Generator.Models.Model";
            
-            var monType = assembly.GetType(typeName).GetProperties();
+            var monType = assembly.GetType(typeName)?.GetProperties() ?? new System.Reflection.PropertyInfo[0];
 
             var testprop = ""; 
             foreach (var property in monType)
             {
                    testprop +=  property.PropertyType.FullName +  property.Name;
             }
-            // The connection string is concatenated with "Initial Catalog=master;", so it must end
-            // with a ";" for the result to parse.
-            db = new Connexion(ConnexionString + @"Initial Catalog=master;");
+            // The catalog is set to master whether or not the stored string ends with a ";".
+            db = new Connexion(new SqlConnectionStringBuilder(ConnexionString) { InitialCatalog = "master" }.ConnectionString);
            
-            // loadAll returns null on failure, so Tables[0] throws here.
+            // loadAll throws the query's error on failure.
             var array = db.loadAll("select name from master.dbo.sysdatabases where name <> 'aco_log' order by name", "", "");
 
             return array.Tables[0];
