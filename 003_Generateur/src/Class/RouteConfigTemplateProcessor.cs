@@ -57,8 +57,8 @@ namespace Generateur.Class
             // Check if code block already exists
             if (!codeBlockToAdd.All(line => fileLines.Contains(line)))
             {
-                // Add code block at the beginning of the file
-                fileLines = codeBlockToAdd.Concat(fileLines).ToArray();
+                // Add the missing lines of the code block at the beginning of the file
+                fileLines = codeBlockToAdd.Where(line => !fileLines.Contains(line)).Concat(fileLines).ToArray();
 
                 File.WriteAllLines(filePath, fileLines);
                 Console.WriteLine("Code block added successfully to " + filePath + ".");

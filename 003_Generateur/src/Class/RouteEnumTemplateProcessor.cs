@@ -44,9 +44,9 @@ namespace Generateur.Class
                     Console.WriteLine("Aucune accolade fermante trouvée dans le fichier.");
                     continue;
                 }
-                // Ajouter les lignes avant cette accolade
+                // Ajouter avant cette accolade les lignes qui manquent
                 fileLines = fileLines.Take(lastIndex)
-                    .Concat(codeToAdd)
+                    .Concat(codeToAdd.Where(line => !fileLines.Contains(line)))
                     .Concat(fileLines.Skip(lastIndex))
                     .ToArray();
 
