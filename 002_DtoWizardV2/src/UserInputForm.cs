@@ -67,13 +67,11 @@ public partial class UserInputForm : BaseForm
         // containing "offset" becomes DateTimeOffset. The other SQL types are replaced on the type
         // name alone, in this order, so attributes and column names keep their text.
         string typage = isdDatetime ? "DateTime"+offset : drv["DATA_TYPE"].ToString()
-            .Replace("datetimeoffset", "DateTimeOffset")
             .Replace("real", "float")
             .Replace("varbinary", "string")
             .Replace("varbinary", "string")
             .Replace("nvarchar", "string")
             .Replace("varchar", "string")
-            .Replace("datetime", "DateTime")
             .Replace("ntext", "string")
             .Replace("text", "string")
             .Replace("nchar", "string")
