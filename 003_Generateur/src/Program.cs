@@ -1,4 +1,5 @@
 using Generateur.Class;
+using Generateur.Enum;
 using System.Reflection;
 
 namespace Generateur
@@ -14,8 +15,8 @@ namespace Generateur
                 Console.WriteLine("Générateur de code : paramètres manquants.");
                 return;
             }
-            string dllPath = args[0];
-            string targetNamespace = args[2];
+            string dllPath = args[(int)ArgumentIndex.DllPath];
+            string targetNamespace = args[(int)ArgumentIndex.TargetNamespace];
 
             try
             {
@@ -85,21 +86,21 @@ namespace Generateur
                     type.GetCustomAttribute<Jalvoto.Core.Generateur.Attribut.GenerateRouteEnum>() != null
                 ).ToArray();
             // The literal "ignore" in place of a path turns this step off.
-            if (types.Any() && args[7].ToString() != "ignore")
+            if (types.Any() && args[(int)ArgumentIndex.FilePathRouteEnum] != "ignore")
             {
-                RouteEnumTemplateProcessor.AddEnumLines(args[7].ToString(), types);
+                RouteEnumTemplateProcessor.AddEnumLines(args[(int)ArgumentIndex.FilePathRouteEnum], types);
             }
 
-            var types1 = SafeGetTypes(assembly)
+            var routeConfigTypes = SafeGetTypes(assembly)
                 .Where(type =>
                     type.Namespace != null &&
                     type.Namespace.ToLower().StartsWith(targetNamespace.ToLower()) &&
                     type.GetCustomAttribute<Jalvoto.Core.Generateur.Attribut.GenerateRouteConfig>() != null
                 ).ToArray();
 
-            if (types1.Any() && args[8].ToString() != "ignore")
+            if (routeConfigTypes.Any() && args[(int)ArgumentIndex.FilePathRouteConfig] != "ignore")
             {
-                RouteConfigTemplateProcessor.AddEnumLines(args[8].ToString(), types1);
+                RouteConfigTemplateProcessor.AddRouteLines(args[(int)ArgumentIndex.FilePathRouteConfig], routeConfigTypes);
             }
         }
 
@@ -200,26 +201,26 @@ namespace Generateur
 
         private static ITemplateProcessor GetTemplateProcessor(object customAttribute, string[] args, Type type, string route)
         {
-            var templateFolderPath = args[1];
+            var templateFolderPath = args[(int)ArgumentIndex.PathTemplate];
 
             switch (customAttribute)
             {
                 case Jalvoto.Core.Generateur.Attribut.GenerateTest:
-                    if (args[6] == "ignore") { return null; }
-                    return new TestTemplateProcessor(templateFolderPath, args[6], route, type);
+                    if (args[(int)ArgumentIndex.PathTest] == "ignore") { return null; }
+                    return new TestTemplateProcessor(templateFolderPath, args[(int)ArgumentIndex.PathTest], route, type);
                 case Jalvoto.Core.Generateur.Attribut.GenerateService:
-                    if (args[5] == "ignore") { return null; }
-                    return new ServiceTemplateProcessor(templateFolderPath, args[5], route, type);
+                    if (args[(int)ArgumentIndex.PathService] == "ignore") { return null; }
+                    return new ServiceTemplateProcessor(templateFolderPath, args[(int)ArgumentIndex.PathService], route, type);
                 case Jalvoto.Core.Generateur.Attribut.GenerateController:
-                    if (args[3] == "ignore") { return null; }
-                    return new ControllerTemplateProcessor(templateFolderPath, args[3], route, type);
-                // List and edit pages share args[4] as their output folder.
+                    if (args[(int)ArgumentIndex.PathController] == "ignore") { return null; }
+                    return new ControllerTemplateProcessor(templateFolderPath, args[(int)ArgumentIndex.PathController], route, type);
+                // List and edit pages share the PathTS folder.
                 case Jalvoto.Core.Generateur.Attribut.GenerateListe:
-                    if (args[4] == "ignore") { return null; }
-                    return new ListeTemplateProcessor(templateFolderPath, args[4], route, type);
+                    if (args[(int)ArgumentIndex.PathTS] == "ignore") { return null; }
+                    return new ListeTemplateProcessor(templateFolderPath, args[(int)ArgumentIndex.PathTS], route, type);
                 case Jalvoto.Core.Generateur.Attribut.GenerateFiche:
-                    if (args[4] == "ignore") { return null; }
-                    return new FicheTemplateProcessor(templateFolderPath, args[4], route, type);
+                    if (args[(int)ArgumentIndex.PathTS] == "ignore") { return null; }
+                    return new FicheTemplateProcessor(templateFolderPath, args[(int)ArgumentIndex.PathTS], route, type);
                 default:
                     return null;
             }
