@@ -2,37 +2,33 @@ namespace Generateur.Class
 {
     public class RouteConfigTemplateProcessor
     {
-        public static void AddEnumLines(string filePath, Type[] RouteEnumToAdd)
+        public static void AddRouteLines(string filePath, Type[] typesToAdd)
         {
-            // This read is not used; each helper rereads the file so later types see earlier
-            // inserts.
-            var fileLines = File.ReadAllLines(filePath);
-
-            foreach (var route in RouteEnumToAdd)
+            foreach (var type in typesToAdd)
             {
-                var ClassName = route.Name.Replace("Dto", "");
-                var namespacelasty = Functions.GetLastNamespaceSegment(route);
+                var ClassName = type.Name.Replace("Dto", "");
+                var lastNamespaceSegment = Functions.GetLastNamespaceSegment(type);
                 var codeToAdd = new[]
                 {
                 $"  {{",
                 $"    label: 'RouteName.{ClassName}',",
                 $"    icon: 'uil',",
-                $"    routeUrl: RouteEnum.{namespacelasty.ToUpper()}_{ClassName.ToUpper()},",
+                $"    routeUrl: RouteEnum.{lastNamespaceSegment.ToUpper()}_{ClassName.ToUpper()},",
                 $"    pageComponent: {ClassName}ListPage,",
                 $"  }},",
                 $"  {{",
                 $"    label: 'RouteName.Create{ClassName}',",
                 $"    icon: 'uil',",
-                $"    routeUrl: RouteEnum.{namespacelasty.ToUpper()}_{ClassName.ToUpper()}_ADD,",
+                $"    routeUrl: RouteEnum.{lastNamespaceSegment.ToUpper()}_{ClassName.ToUpper()}_ADD,",
                 $"    pageComponent: {ClassName}AddEditPage,",
-                $"    parent: RouteEnum.{namespacelasty.ToUpper()}_{ClassName.ToUpper()},",
+                $"    parent: RouteEnum.{lastNamespaceSegment.ToUpper()}_{ClassName.ToUpper()},",
                 $"  }},",
                 $"  {{",
                 $"    label: 'RouteName.Edit{ClassName}',",
                 $"    icon: 'uil',",
-                $"    routeUrl: RouteEnum.{namespacelasty.ToUpper()}_{ClassName.ToUpper()}_EDIT,",
+                $"    routeUrl: RouteEnum.{lastNamespaceSegment.ToUpper()}_{ClassName.ToUpper()}_EDIT,",
                 $"    pageComponent: {ClassName}AddEditPage,",
-                $"    parent: RouteEnum.{namespacelasty.ToUpper()}_{ClassName.ToUpper()},",
+                $"    parent: RouteEnum.{lastNamespaceSegment.ToUpper()}_{ClassName.ToUpper()},",
                 $"  }},",
                 };
 
@@ -42,8 +38,8 @@ namespace Generateur.Class
 
                 var codeToAddImport = new[]
                 {
-                $"import {{ {ClassName}ListPage }} from '../components/page/{namespacelasty}/{ClassName}ListPage';",
-                $"import {{ {ClassName}AddEditPage }} from '../components/page/{namespacelasty}/{ClassName}AddEditPage';",
+                $"import {{ {ClassName}ListPage }} from '../components/page/{lastNamespaceSegment}/{ClassName}ListPage';",
+                $"import {{ {ClassName}AddEditPage }} from '../components/page/{lastNamespaceSegment}/{ClassName}AddEditPage';",
                 };
                 AddImportToFile(filePath, codeToAddImport);
 

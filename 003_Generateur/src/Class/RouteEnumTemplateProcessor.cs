@@ -4,29 +4,29 @@ namespace Generateur.Class
 {
     public class RouteEnumTemplateProcessor
     {
-        public static void AddEnumLines(string filePath, Type[] RouteEnumToAdd)
+        public static void AddEnumLines(string filePath, Type[] typesToAdd)
         {
             // The file is read once and then kept in memory, so the duplicate check also sees the
             // lines this loop added for earlier types.
             var fileLines = File.ReadAllLines(filePath);
 
-            foreach (var route in RouteEnumToAdd)
+            foreach (var type in typesToAdd)
             {
 
 
-                var ClassName = route.Name.Replace("Dto", "");
-                var namespacelasty = Functions.GetLastNamespaceSegment(route);
+                var ClassName = type.Name.Replace("Dto", "");
+                var lastNamespaceSegment = Functions.GetLastNamespaceSegment(type);
 
                 // "SalesOrder" becomes "sales-order"; the enum key removes the hyphen, giving
                 // "SALESORDER".
-                var namespacekebblecase = ConvertPascalToKebab(namespacelasty).ToLower();
-                var classnamekebblecase = ConvertPascalToKebab(ClassName).ToLower();
+                var namespaceKebabCase = ConvertPascalToKebab(lastNamespaceSegment).ToLower();
+                var classNameKebabCase = ConvertPascalToKebab(ClassName).ToLower();
 
                 var codeToAdd = new[]
                 {
-                $"  {namespacekebblecase.Replace("-","").ToUpper()}_{ClassName.ToUpper()} = '/{namespacekebblecase}/{classnamekebblecase}',",
-                $"  {namespacekebblecase.Replace("-","").ToUpper()}_{ClassName.ToUpper()}_EDIT = '/{namespacekebblecase}/{classnamekebblecase}/edit/:id',",
-                $"  {namespacekebblecase.Replace("-","").ToUpper()}_{ClassName.ToUpper()}_ADD = '/{namespacekebblecase}/{classnamekebblecase}/create/',"
+                $"  {namespaceKebabCase.Replace("-","").ToUpper()}_{ClassName.ToUpper()} = '/{namespaceKebabCase}/{classNameKebabCase}',",
+                $"  {namespaceKebabCase.Replace("-","").ToUpper()}_{ClassName.ToUpper()}_EDIT = '/{namespaceKebabCase}/{classNameKebabCase}/edit/:id',",
+                $"  {namespaceKebabCase.Replace("-","").ToUpper()}_{ClassName.ToUpper()}_ADD = '/{namespaceKebabCase}/{classNameKebabCase}/create/',"
                 };
                 if (codeToAdd.All(line => fileLines.Contains(line)))
                 {
