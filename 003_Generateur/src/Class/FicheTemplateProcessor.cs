@@ -29,7 +29,7 @@ namespace Generateur.Class
         public FicheTemplateProcessor(string templateFolderPath, string outputPath, string route, Type type)
         {
             templateContent = Functions.ReadTemplateFile(templateFolderPath, TemplateFileName);
-            dateTemplateContent = ReadTemplateFile(templateFolderPath, TemplateDateFileName);
+            dateTemplateContent = Functions.ReadTemplateFile(templateFolderPath, TemplateDateFileName);
             stringTemplateContent = Functions.ReadTemplateFile(templateFolderPath, TemplateStringFileName);
             intTemplateContent = Functions.ReadTemplateFile(templateFolderPath, TemplateIntFileName);
             this.route = route;
@@ -70,12 +70,10 @@ namespace Generateur.Class
             var displayAttr = property.GetCustomAttribute<DisplayAttribute>();
             var displayName = displayAttr?.Name ?? property.Name;
 
-            // The trailing null check can never apply, since Replace never returns null.
             return templateContentForType
             .Replace("{{DisplayName}}", displayName)
             .Replace("{{TKey}}", TKey)
-            .Replace("{{PropertyName}}", ConvertFirstLetterToLowerCase(property.Name))
-                ?? "";
+            .Replace("{{PropertyName}}", ConvertFirstLetterToLowerCase(property.Name));
         }
 
         private static string ConvertToCamelCase(string input)
@@ -105,49 +103,32 @@ namespace Generateur.Class
 
         private string GetTemplateContentForType(PropertyInfo property)
         {
-            string templateContentOuMethode = null;
+            string templateContentForType = null;
             // Exact type match only, so DateTime? and int? use the string template.
             if (property.PropertyType == typeof(DateTime))
             {
-                templateContentOuMethode = dateTemplateContent;
+                templateContentForType = dateTemplateContent;
             }
             else if (property.PropertyType == typeof(string))
             {
-                templateContentOuMethode = stringTemplateContent;
+                templateContentForType = stringTemplateContent;
             }
             else if (property.PropertyType == typeof(int))
             {
-                templateContentOuMethode = intTemplateContent;
+                templateContentForType = intTemplateContent;
             }
             else
             {
                 // Valeur par défaut pour les autres types
-                templateContentOuMethode = stringTemplateContent;
+                templateContentForType = stringTemplateContent;
             }
 
-            return templateContentOuMethode;
+            return templateContentForType;
         }
 
         public string GetFileName()
         {
             return ClassName + "AddEditPage.tsx";
-        }
-
-        /// <summary>
-        /// Behaves the same as Functions.ReadTemplateFile; only the date template is read through
-        /// it.
-        /// </summary>
-        private static string ReadTemplateFile(string folderPath, string fileName)
-        {
-            var filePath = Path.Combine(folderPath, fileName);
-            if (File.Exists(filePath))
-            {
-                return File.ReadAllText(filePath);
-            }
-            else
-            {
-                throw new FileNotFoundException($"Le fichier de modèle '{fileName}' spécifié n'a pas été trouvé.", filePath);
-            }
         }
     }
 }

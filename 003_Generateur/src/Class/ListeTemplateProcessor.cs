@@ -67,12 +67,10 @@ namespace Generateur.Class
         {
             var displayAttr = property.GetCustomAttribute<DisplayAttribute>();
             var displayName = displayAttr?.Name ?? property.Name;
-            // The null check never applies, since Replace never returns null.
             return templateContentForType
             .Replace("{{DisplayName}}", displayName)
             .Replace("{{TKey}}", TKey)
-            .Replace("{{PropertyName}}", ConvertFirstLetterToLowerCase(property.Name))
-                ?? "";
+            .Replace("{{PropertyName}}", ConvertFirstLetterToLowerCase(property.Name));
         }
 
         private static string ConvertToCamelCase(string input)
@@ -102,27 +100,27 @@ namespace Generateur.Class
 
         private string GetTemplateContentForType(PropertyInfo property)
         {
-            string templateContentOuMethode = null;
+            string templateContentForType = null;
             if (property.PropertyType == typeof(DateTime))
             {
-                templateContentOuMethode = dateTemplateContent;
+                templateContentForType = dateTemplateContent;
             }
             else if (property.PropertyType == typeof(string))
             {
-                templateContentOuMethode = stringTemplateContent;
+                templateContentForType = stringTemplateContent;
             }
             else if (property.PropertyType == typeof(int))
             {
                 // Ints render with the string column template, unlike the edit page.
-                templateContentOuMethode = stringTemplateContent; ;
+                templateContentForType = stringTemplateContent;
             }
             else
             {
                 // Valeur par défaut pour les autres types
-                templateContentOuMethode = stringTemplateContent;
+                templateContentForType = stringTemplateContent;
             }
 
-            return templateContentOuMethode;
+            return templateContentForType;
         }
 
         public string GetFileName()

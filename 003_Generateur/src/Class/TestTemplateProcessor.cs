@@ -23,17 +23,17 @@ namespace Generateur.Class
             this.type = type;
             OutputPath = outputPath;
             this.route = route;
-            var propertyInfo = type.GetProperties().FirstOrDefault(p => p.Name == "Id")?.PropertyType;
+            var idType = type.GetProperties().FirstOrDefault(p => p.Name == "Id")?.PropertyType;
             // Throws if the type has no "Id" property. A nullable key such as int? gives "Int32".
-            if (propertyInfo.IsGenericType && propertyInfo.GetGenericTypeDefinition() == typeof(Nullable<>))
+            if (idType.IsGenericType && idType.GetGenericTypeDefinition() == typeof(Nullable<>))
             {
-                Type underlyingType = Nullable.GetUnderlyingType(propertyInfo);
+                Type underlyingType = Nullable.GetUnderlyingType(idType);
                 TKey = underlyingType.Name;
 
             }
             else
             {
-                TKey = propertyInfo.Name;
+                TKey = idType.Name;
             }
         }
 
