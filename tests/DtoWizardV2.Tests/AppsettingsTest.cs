@@ -30,8 +30,8 @@ namespace DtoWizardV2.Tests
         {
             EcrireSolution("Demo.Api.csproj", "Server=127.0.0.1,14330;Database=Demo;");
 
-            Assert.Equal("Server=127.0.0.1,14330;Database=Demo;", Appsettings.GetConnextionString(solution));
-            Assert.Equal("Server=127.0.0.1,14330;Database=Demo;", Appsettings.GetConnextionString(solution.TrimEnd(Path.DirectorySeparatorChar)));
+            Assert.Equal("Server=127.0.0.1,14330;Database=Demo;", Appsettings.GetConnexionString(solution));
+            Assert.Equal("Server=127.0.0.1,14330;Database=Demo;", Appsettings.GetConnexionString(solution.TrimEnd(Path.DirectorySeparatorChar)));
         }
 
         [Fact]
@@ -50,7 +50,7 @@ namespace DtoWizardV2.Tests
             }
             EcrireSolution("Demo.Api.csproj", "cipher-" + Convert.ToBase64String(chiffre), cle);
 
-            Assert.Equal("Server=127.0.0.1,14330;Database=Demo;", Appsettings.GetConnextionString(solution));
+            Assert.Equal("Server=127.0.0.1,14330;Database=Demo;", Appsettings.GetConnexionString(solution));
         }
 
         [Fact]
@@ -58,7 +58,7 @@ namespace DtoWizardV2.Tests
         {
             EcrireSolution("Demo.Web.csproj", "Server=127.0.0.1,14330;Database=Demo;");
 
-            Assert.Equal("", Appsettings.GetConnextionString(solution));
+            Assert.Equal("", Appsettings.GetConnexionString(solution));
         }
     }
 }

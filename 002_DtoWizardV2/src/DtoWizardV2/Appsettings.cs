@@ -7,11 +7,11 @@ namespace DtoWizardV2
 {
     public static class Appsettings
     {
-        public static string GetConnextionString(string solutionFilePath)
+        public static string GetConnexionString(string solutionDirectory)
         {
             // Only the first .sln found in the directory is read; with none, solutionFile is null
             // and the read below throws into the catch.
-            var solutionFile = Directory.GetFiles(solutionFilePath, "*.sln").FirstOrDefault();
+            var solutionFile = Directory.GetFiles(solutionDirectory, "*.sln").FirstOrDefault();
 
             var projectFileName = "api.csproj";
             var configName = "appsettings.Development.local.json";
@@ -19,8 +19,6 @@ namespace DtoWizardV2
             try
             {
                 var lines = System.IO.File.ReadAllLines(solutionFile);
-
-                var allLines = string.Join(Environment.NewLine, lines);
 
                 // Rechercher la première ligne qui contient le nom du projet
                 var projectLine = lines.FirstOrDefault(line => line.ToLower().Contains(projectFileName));
@@ -41,9 +39,9 @@ namespace DtoWizardV2
                         var connectionStringEncrypt = jsonContent["ConnectionStrings"]?["DefaultConnectionString"]?.ToString();
                         // A missing ContextKey leaves null here, which Decrypt treats as empty and
                         // replaces with the machine name.
-                        var ContextKey = jsonContent["ContextKey"]?.ToString();
+                        var contextKey = jsonContent["ContextKey"]?.ToString();
 
-                        if (connectionStringEncrypt != null) { return  connectionStringEncrypt.Decrypt(ContextKey); }
+                        if (connectionStringEncrypt != null) { return  connectionStringEncrypt.Decrypt(contextKey); }
                         else { Console.WriteLine("La clé DefaultConnectionString n'a pas été trouvée dans le fichier JSON."); }
                     }
                     else

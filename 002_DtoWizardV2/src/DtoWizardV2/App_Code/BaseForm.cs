@@ -52,7 +52,7 @@ namespace DtoWizardV2.App_Code
 
         private void setConnexionString()
         {
-            ConnexionString = DtoWizardV2.Appsettings.GetConnextionString(SolutionDirectory);
+            ConnexionString = DtoWizardV2.Appsettings.GetConnexionString(SolutionDirectory);
         }
 
         public DataTable GetBases()
@@ -79,10 +79,10 @@ namespace DtoWizardV2.App_Code
 
             string typeName = "Jalvoto.Core6.Reac.Generator.Models.Model";
            
-            var monType = assembly.GetType(typeName)?.GetProperties() ?? new System.Reflection.PropertyInfo[0];
+            var proprietes = assembly.GetType(typeName)?.GetProperties() ?? new System.Reflection.PropertyInfo[0];
 
             var testprop = ""; 
-            foreach (var property in monType)
+            foreach (var property in proprietes)
             {
                    testprop +=  property.PropertyType.FullName +  property.Name;
             }
@@ -90,18 +90,18 @@ namespace DtoWizardV2.App_Code
             db = new Connexion(new SqlConnectionStringBuilder(ConnexionString) { InitialCatalog = "master" }.ConnectionString);
            
             // loadAll throws the query's error on failure.
-            var array = db.loadAll("select name from master.dbo.sysdatabases where name <> 'aco_log' order by name", "", "");
+            var dataSet = db.loadAll("select name from master.dbo.sysdatabases where name <> 'aco_log' order by name", "", "");
 
-            return array.Tables[0];
+            return dataSet.Tables[0];
         }
 
         public DataTable GetTables()
         {
             db = new Connexion(ConnexionString);
             // xtype 'U' selects user tables only, sorted by name for the combo box.
-            var array = db.loadAll("select name from sysobjects where xtype = 'U' ", "", "name ASC");
+            var dataSet = db.loadAll("select name from sysobjects where xtype = 'U' ", "", "name ASC");
 
-            return array.Tables[0];
+            return dataSet.Tables[0];
         }
 
         public DataTable GetChamps(string sTable)
@@ -110,9 +110,9 @@ namespace DtoWizardV2.App_Code
             // Table name is passed as a parameter; a null table becomes an empty name and yields
             // no rows. Only the name is filtered, so same-named tables in several schemas merge
             // their columns.
-            var array = db.getDataSet("select COLUMN_NAME, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, IS_NULLABLE from INFORMATION_SCHEMA.COLUMNS where table_name = @table", new SqlParameter("@table", sTable ?? ""));
+            var dataSet = db.getDataSet("select COLUMN_NAME, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, IS_NULLABLE from INFORMATION_SCHEMA.COLUMNS where table_name = @table", new SqlParameter("@table", sTable ?? ""));
 
-            return array.Tables[0];
+            return dataSet.Tables[0];
         }
 
         public DataTable GetForeignKey(string sTable)
@@ -125,9 +125,9 @@ namespace DtoWizardV2.App_Code
 			INNER JOIN  INFORMATION_SCHEMA.TABLE_CONSTRAINTS AS TC ON RC.CONSTRAINT_NAME = TC.CONSTRAINT_NAME
 			WHERE  CONSTRAINT_TYPE = 'FOREIGN KEY'  AND TC.table_name = @table";
 
-            var array = db.getDataSet(mysql, new SqlParameter("@table", sTable ?? ""));
+            var dataSet = db.getDataSet(mysql, new SqlParameter("@table", sTable ?? ""));
 
-            return array.Tables[0];
+            return dataSet.Tables[0];
         }
 
         private void InitializeComponent()
