@@ -39,7 +39,7 @@ public partial class UserInputForm : BaseForm
         // database marks it NOT NULL.
         bool isNullable = (string)drv["IS_NULLABLE"] == "YES" || drv["COLUMN_NAME"].ToString().ToLower() == "id" ;
         bool isOffset = drv["DATA_TYPE"].ToString().ToLower().Contains("offset");
-        bool isdDatetime = drv["DATA_TYPE"].ToString().ToLower().Contains("datetime");
+        bool isDatetime = drv["DATA_TYPE"].ToString().ToLower().Contains("datetime");
         string lineResult = "";
 
         /*== Limitation de la longueur des chaînes ==*/
@@ -50,7 +50,7 @@ public partial class UserInputForm : BaseForm
         if (!isNullable){
             lineResult += "[Required]" + Environment.NewLine;
         }
-        if(isdDatetime)
+        if(isDatetime)
         {
             // The doubled braces escape string.Format, so the emitted attribute contains {0:d}
             // literally.
@@ -66,9 +66,8 @@ public partial class UserInputForm : BaseForm
         // Any datetime-family type (datetime, datetime2, smalldatetime) becomes DateTime; a type
         // containing "offset" becomes DateTimeOffset. The other SQL types are replaced on the type
         // name alone, in this order, so attributes and column names keep their text.
-        string typage = isdDatetime ? "DateTime"+offset : drv["DATA_TYPE"].ToString()
+        string typage = isDatetime ? "DateTime"+offset : drv["DATA_TYPE"].ToString()
             .Replace("real", "float")
-            .Replace("varbinary", "string")
             .Replace("varbinary", "string")
             .Replace("nvarchar", "string")
             .Replace("varchar", "string")
@@ -111,9 +110,8 @@ public partial class UserInputForm : BaseForm
         }
         catch (Exception ex)
         {
-            var monerreur = ex.Message;
             GetSet = GetSetList = GetSetSelectList = "";
-            MessageBox.Show(monerreur);
+            MessageBox.Show(ex.Message);
         }
     }
 

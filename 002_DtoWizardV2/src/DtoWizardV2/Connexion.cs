@@ -55,13 +55,13 @@ namespace DtoWizardV2
                 try
                 {
                 SqlDataAdapter da = new SqlDataAdapter(sSql, _myConnexion);
-                DataSet rstContacts = new DataSet();
-                da.Fill(rstContacts);
+                DataSet dataSet = new DataSet();
+                da.Fill(dataSet);
                 CloseConnection();
 
-                return rstContacts;
+                return dataSet;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 CloseConnection();
                 // The query's error goes on to the caller.
@@ -83,11 +83,11 @@ namespace DtoWizardV2
                 // Parameters are bound to the command, so values such as table names travel
                 // separately from the SQL text.
                 da.SelectCommand.Parameters.AddRange(parameters);
-                DataSet rstContacts = new DataSet();
-                da.Fill(rstContacts);
+                DataSet dataSet = new DataSet();
+                da.Fill(dataSet);
                 CloseConnection();
 
-                return rstContacts;
+                return dataSet;
             }
             catch (Exception)
             {

@@ -20,7 +20,7 @@ namespace DtoWizardV2
         {
             if (key.Length > PATTERN.Length)
             {
-                key = key.Substring(0, 16);
+                key = key.Substring(0, PATTERN.Length);
             }
             else
             {
