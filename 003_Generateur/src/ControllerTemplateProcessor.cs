@@ -28,8 +28,7 @@ public class ControllerTemplateProcessor : ITemplateProcessor
         this.type = type;
         OutputPath = outputPath;
         this.route = route;
-        // Null when the type has no "Id" property, and then the "{{TKey}}" replacement throws.
-        TKey = type.GetProperties().Where(p => p.Name == "Id").Select(p => Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).FirstOrDefault()?.Name;
+        TKey = Functions.GetKeyTypeName(type);
     }
 
     public string ProcessTemplate()

@@ -35,7 +35,7 @@ namespace Generateur.Class
             this.route = route;
             this.type = type;
             OutputPath = outputPath;
-            TKey = type.GetProperties().Where(p => p.Name == "Id").Select(p => Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).FirstOrDefault()?.Name;
+            TKey = Functions.GetKeyTypeName(type);
         }
 
         public string ProcessTemplate()

@@ -16,6 +16,15 @@ namespace Generateur.Class
             }
         }
 
+        /// <summary>
+        /// Type name of the "Id" property, a nullable key giving its underlying type (int? gives
+        /// "Int32"); null when there is no "Id" property, and "{{TKey}}" then comes out empty.
+        /// </summary>
+        public static string GetKeyTypeName(Type type)
+        {
+            return type.GetProperties().Where(p => p.Name == "Id").Select(p => Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).FirstOrDefault()?.Name;
+        }
+
         public static string GetLastNamespaceSegment(Type type)
         {
             string fullNamespace = type.Namespace;

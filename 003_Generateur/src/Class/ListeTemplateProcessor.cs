@@ -34,7 +34,7 @@ namespace Generateur.Class
             this.type = type;
             OutputPath = outputPath;
             this.route = route;
-            TKey = type.GetProperties().Where(p => p.Name == "Id").Select(p => Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).FirstOrDefault()?.Name;
+            TKey = Functions.GetKeyTypeName(type);
         }
 
         public string ProcessTemplate()

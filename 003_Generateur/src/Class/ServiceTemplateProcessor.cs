@@ -10,8 +10,7 @@ namespace Generateur.Class
             this.type = type;
             OutputPath = outputPath;
             this.route = route;
-            // Null when there is no "Id" property, and then ProcessTemplate throws.
-            TKey = type.GetProperties().Where(p => p.Name == "Id").Select(p => Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType).FirstOrDefault()?.Name;
+            TKey = Functions.GetKeyTypeName(type);
         }
 
         public string TKey { get; set; }
